@@ -3,6 +3,8 @@ using Extensibility;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using LorriLia.Tools;
+using Utility = LorriLia.Tools.Utility;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace LorriLia.WordAddIn
 {
@@ -95,6 +97,22 @@ namespace LorriLia.WordAddIn
 
 
         #region IDTExtensibility2 Members
+        /// <summary>
+        /// Keeps Word in the interface layer, builds the LorriLia menu and hooks Word's document
+        /// events.
+        /// </summary>
+        public void OnConnection(object application, Extensibility.ext_ConnectMode connectMode, object addInInst, ref System.Array custom)
+        {
+            Word.Application app = (Word.Application)application;
+
+            _wia = new WordInterfaceLayer(app);
+            _menu = new Menu();
+
+            app.DocumentChange += new Word.ApplicationEvents4_DocumentChangeEventHandler(OnDocumentChange);
+            app.DocumentBeforeClose += new Word.ApplicationEvents4_DocumentBeforeCloseEventHandler(OnBeforeDocumentClose);
+        }
+
+
         public void OnDisconnection(Extensibility.ext_DisconnectMode disconnectMode, ref System.Array custom)
         {
                 

@@ -39,6 +39,43 @@ namespace LorriLia.WordAddIn
 
         #endregion members
 
+        #region constructor
+        /// <summary>
+        /// Replaces any menu left behind with a new LorriLia popup on Word's active menu bar. It
+        /// starts logged off, with only the login item enabled.
+        /// </summary>
+        public Menu()
+        {
+            DeleteAnyExistingMenu();
+
+            _menubar = ((Word._Application)Connect.Wia.Application).CommandBars.ActiveMenuBar;
+            // A permanent control: one left behind is what DeleteAnyExistingMenu and DeleteMenu
+            // find by its tag.
+            _cmdBarControl = (Office.CommandBarPopup)_menubar.Controls.Add(Office.MsoControlType.msoControlPopup,
+                                                                           missing, missing, missing, false);
+            _cmdBarControl.Caption = "LorriLia";
+            _cmdBarControl.Tag = "LorriLiaMenu";
+
+            _miSignOnOff = AddMenuItem("&Login to LorriLia", OnSignOnOffClick);
+            _miInsertFields = AddMenuItem("Insert Campaign Fields", OnActivateInsertMergeFieldDlg);
+            _miMailMerge = AddMenuItem("Execute Mail Merge", OnExecuteMailMerge);
+            _miSaveAsToLorriLia = AddMenuItem("Save As to LorriLia", OnExecuteSaveAsToLorriLia);
+            _miCampaignInfo = AddMenuItem("Campaign Info", OnExecuteCampaignInfo);
+
+            LogUserOff();
+        }
+
+        private Office.CommandBarButton AddMenuItem(string caption,
+                                                    Office._CommandBarButtonEvents_ClickEventHandler onClick)
+        {
+            Office.CommandBarButton menuItem = (Office.CommandBarButton)_cmdBarControl.Controls.Add(
+                Office.MsoControlType.msoControlButton, missing, missing, missing, false);
+            menuItem.Caption = caption;
+            menuItem.Click += onClick;
+            return menuItem;
+        }
+        #endregion constructor
+
         #region public properties
         /// <summary>
         /// Counts only the top-level controls of _menubar, returned as text for logging.
@@ -240,6 +277,9 @@ namespace LorriLia.WordAddIn
 
             try
             {
+                // The merge makes its new document the active one, so the campaign is read first.
+                string campaignSid = Connect.Wia.CampaignSID;
+
                 // get the names of all merge fields
                 Connect.LogInfo("Menu::OnExecuteMailMerge", "Getting Word Mail Merge Fields");
                 // The field names in the document decide which columns GetDataForMailMerge
@@ -267,7 +307,7 @@ namespace LorriLia.WordAddIn
                 }
 
                 // now update lorrilia
-                bRet = Connect.Oc.UpdateCampaignRecipients(Connect.Wia.CampaignSID, _dlgContacts.SelectedItems);
+                bRet = Connect.Oc.UpdateCampaignRecipients(campaignSid, _dlgContacts.SelectedItems);
                 if (bRet == false)
                 {
                     Connect.LogError("Menu::OnExecuteMailMerge", Connect.Oc.Error);

@@ -160,34 +160,34 @@ namespace LorriLia.WordAddIn
         }
 
         /// <summary>
-        /// Moves each highlighted item one at a time. Removing an item also drops it from
-        /// SelectedItems, so index 0 always holds the next one and the loop ends once none remain.
+        /// Moves each highlighted item one at a time. The highlighted items are listed first, as
+        /// removing an item may clear the highlight of the others (Mono's ListBox does).
         /// A SelectedIndex of -1 means nothing is highlighted and there is nothing to move.
         /// </summary>
         private void btnAddContact_Click(object sender, EventArgs e)
         {
             int idx = lbAvailable.SelectedIndex;
             if (idx.Equals(-1)) return;
-            do
+            object[] selItems = new object[lbAvailable.SelectedItems.Count];
+            lbAvailable.SelectedItems.CopyTo(selItems, 0);
+            foreach (object selItem in selItems)
             {
-                object selItem = lbAvailable.SelectedItems[0];
                 lbAvailable.Items.Remove(selItem);
                 lbSelected.Items.Add(selItem);
             }
-            while (lbAvailable.SelectedItems.Count > 0);
         }
 
         private void btnRemoveContact_Click(object sender, EventArgs e)
         {
             int idx = lbSelected.SelectedIndex;
             if (idx.Equals(-1)) return;
-            do
+            object[] selItems = new object[lbSelected.SelectedItems.Count];
+            lbSelected.SelectedItems.CopyTo(selItems, 0);
+            foreach (object selItem in selItems)
             {
-                object selItem = lbSelected.SelectedItems[0];
                 lbSelected.Items.Remove(selItem);
                 lbAvailable.Items.Add(selItem);
             }
-            while (lbSelected.SelectedItems.Count > 0);
         }
 
         private void btnDone_Click(object sender, EventArgs e)

@@ -178,6 +178,9 @@ namespace LorriLia.WordAddIn
                 List<int> arIndexOfChildColumns = new List<int>();
                 foreach(DataColumn column in dtMergeData.Columns)
                 {
+                    // A merge field with no matching name keeps index -1 and stays empty in the
+                    // rows below.
+                    arIndexOfChildColumns.Add(-1);
                     for (int i = 0; i < dataSet.Tables[0].Columns.Count;i++)
                     {
                         // Row 0 of the service table holds the field names, not data; dots are
@@ -186,9 +189,7 @@ namespace LorriLia.WordAddIn
                         string name = dataSet.Tables[0].Rows[0][i].ToString();
                         if (column.ColumnName.Equals(name.Replace(".", "_")))
                         {
-                            // A merge field with no matching name adds no index, which shifts
-                            // later values one column left in the rows below.
-                            arIndexOfChildColumns.Add(i);
+                            arIndexOfChildColumns[arIndexOfChildColumns.Count - 1] = i;
                             break;
                         }
                     }
@@ -200,7 +201,8 @@ namespace LorriLia.WordAddIn
                     DataRow row = dtMergeData.NewRow();
                     for (int j = 0; j < arIndexOfChildColumns.Count; j++)
                     {
-                        row[j] = dataSet.Tables[0].Rows[i][arIndexOfChildColumns[j]].ToString();
+                        if (arIndexOfChildColumns[j] != -1)
+                            row[j] = dataSet.Tables[0].Rows[i][arIndexOfChildColumns[j]].ToString();
                     }
                     dtMergeData.Rows.Add(row);
                 }
