@@ -149,6 +149,8 @@ namespace LorriLia.WordAddIn.Tests
             MenuItem("Campaign Info").Execute();
 
             Assert.Equal(new[] { "Campaign was not found in any of your organizations." }, Dialogs.Messages);
+            Assert.True(Connect.Oc.GetOrgSid(out orgSid));
+            Assert.Equal("10", orgSid);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace LorriLia.WordAddIn.Tests
             Assert.True(Dialogs.Done);
             Assert.Equal(LoginState.LoggedIn, Connect.Menu.LoginState);
             Assert.Equal(new[] { true, true, true, true, false }, LorriLiaMenu.Controls.Cast<Office.CommandBarButton>().Select(b => b.Enabled));
-            Assert.Equal("&Log Off", MenuItem("&Log Off").Caption);
+            Assert.Equal("&Log Off", LorriLiaMenu.Controls.Cast<Office.CommandBarButton>().First().Caption);
             WordAddInDefaults saved = new WordAddInDefaults(Path.Combine(InstallDir, "LorriLiaDefaults.xml"));
             Assert.Equal(Service.Url, saved.WebServicesUrl);
             Assert.Equal("ann@example.com", saved.EmailAddress);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Extensibility;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 using Office = Microsoft.Office.Core;
 
@@ -19,11 +20,22 @@ namespace LorriLia.WordAddIn.Tests
             Assert.Equal(LoginState.LoggedOff, Connect.Menu.LoginState);
             Assert.NotEmpty(Directory.GetFiles(Path.Combine(InstallDir, "Log"), "*.log"));
 
-            // Connected again, the add-in replaces the menu left behind.
+            // Started again, the add-in replaces the menu left behind and prefills the login from
+            // the defaults file.
+            Connect.UpdateUserDefaults("http://localhost:8080/lorrilia/service/web/driver.asmx", "ann@example.com");
             Array custom = new object[0];
             new Connect().OnConnection(Word, ext_ConnectMode.ext_cm_Startup, null, ref custom);
             Assert.Equal(1, Word.CommandBars.ActiveMenuBar.Controls.Count);
             Assert.NotSame(Connect.Menu, menu);
+            string prefilled = null;
+            Dialogs.Then("LogInDlg", dlg =>
+            {
+                prefilled = Dialogs.Control<TextBox>(dlg, "tbUrl").Text + " " + Dialogs.Control<TextBox>(dlg, "tbEmailAddress").Text;
+                Dialogs.Click(dlg, "btnCancel");
+            });
+            MenuItem("&Login to LorriLia").Execute();
+            Assert.Equal("http://localhost:8080/lorrilia/service/web/driver.asmx ann@example.com", prefilled);
+            Assert.Equal(LoginState.LoggedOff, Connect.Menu.LoginState);
         }
     }
 }

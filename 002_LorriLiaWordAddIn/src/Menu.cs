@@ -495,7 +495,9 @@ namespace LorriLia.WordAddIn
                     return cm;
                 }
 
-                // Also reached when the active org is the only member org.
+                // Also reached when the active org is the only member org. The original org is
+                // set again, so the caller carries on in the org it started in.
+                Connect.Oc.SetOrg(orgSid);
                 error = "Campaign was not found in any of your organizations.";
                 return null;
             }

@@ -67,10 +67,13 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Saves the menu bar's permanent controls, as Word saves its Normal template.
+        /// Closes the documents, then saves the menu bar's permanent controls, as Word saves its
+        /// Normal template.
         /// </summary>
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
+            foreach (Document doc in Documents)
+                doc.Close(ref SaveChanges, ref OriginalFormat, ref RouteDocument);
             CommandBars.Save();
         }
 

@@ -17,6 +17,7 @@ namespace Microsoft.Office.Interop.Word
         private readonly Application _app;
         private readonly MenuStrip _menu = new MenuStrip();
         private readonly TextBox _document = new TextBox();
+        private readonly Label _name = new Label();
 
         [STAThread]
         private static void Main(string[] args)
@@ -54,7 +55,9 @@ namespace Microsoft.Office.Interop.Word
             _document.ReadOnly = true;
             _document.ScrollBars = ScrollBars.Both;
             _document.Dock = DockStyle.Fill;
+            _name.Dock = DockStyle.Bottom;
             Controls.Add(_document);
+            Controls.Add(_name);
             Controls.Add(_menu);
             MainMenuStrip = _menu;
             Timer timer = new Timer();
@@ -122,16 +125,21 @@ namespace Microsoft.Office.Interop.Word
         {
             string shown = string.Empty;
             Text = "Word";
+            _name.Text = "No document open";
             if (_app.Documents.Count > 0)
             {
                 _Document doc = _app.ActiveDocument;
                 Text = doc.Name + " - Word";
+                _name.Text = doc.FullName;
                 shown = doc.Body + string.Concat(doc.Tables.List.Select(t =>
                     string.Concat(t.Cells.Select(row => "\n" + string.Join("\t", row)))));
             }
             shown = shown.Replace("\r\n", "\n").Replace("\n", "\r\n");
             if (_document.Text != shown)
+            {
                 _document.Text = shown;
+                _document.Select(0, 0);
+            }
         }
     }
 }
