@@ -13,14 +13,15 @@ namespace LorriLia.WordAddIn.Tests
             Word.Document letter = Word.ActiveDocument;
             Connect.Wia.CampaignSID = "501";
             NewDocument("Other");
+            letter.Activate();
             Assert.False(Connect.Menu.CampaignInfoEnabled);
 
             LogIn(Service.Url);
-            letter.Activate();
-            Assert.True(Connect.Menu.CampaignInfoEnabled);
-
             NewDocument("Another");
             Assert.False(Connect.Menu.CampaignInfoEnabled);
+
+            letter.Activate();
+            Assert.True(Connect.Menu.CampaignInfoEnabled);
         }
 
         [Fact]
@@ -33,13 +34,7 @@ namespace LorriLia.WordAddIn.Tests
             command.SaveAs(ref path, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing,
                 ref Missing, ref Missing, ref Missing, ref Missing);
             command.Close(ref Missing, ref Missing, ref Missing);
-            Dialogs.Then("LogInDlg", dlg =>
-            {
-                Dialogs.Type(dlg, "tbUrl", Service.Url);
-                Dialogs.Type(dlg, "tbPassword", "spring");
-                Dialogs.Type(dlg, "tbEmailAddress", "ann@example.com");
-                Dialogs.Click(dlg, "btnLogin");
-            });
+            AnswerLogIn(Service.Url);
 
             Word.Documents.Open(ref path, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing,
                 ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing);

@@ -28,6 +28,7 @@ namespace LorriLia.WordAddIn.Tests
         private readonly Queue<KeyValuePair<string, Action<Form>>> _steps = new Queue<KeyValuePair<string, Action<Form>>>();
         private readonly HashSet<Form> _busy = new HashSet<Form>();
         private readonly HashSet<Form> _seen = new HashSet<Form>();
+        private readonly Dictionary<Form, DateTime> _shown = new Dictionary<Form, DateTime>();
         private readonly Timer _timer = new Timer();
         public readonly List<string> Messages = new List<string>();
 
@@ -78,7 +79,20 @@ namespace LorriLia.WordAddIn.Tests
                 }
                 else if (messageBox)
                     form.DialogResult = DialogResult.OK;
+                else if (form.Modal && WaitedTooLong(form))
+                {
+                    // A dialog that no step waits for is closed, so that no test hangs.
+                    Messages.Add("Unexpected " + form.Name);
+                    form.DialogResult = DialogResult.Cancel;
+                }
             }
+        }
+
+        private bool WaitedTooLong(Form form)
+        {
+            if (!_shown.ContainsKey(form))
+                _shown[form] = DateTime.Now;
+            return DateTime.Now - _shown[form] > TimeSpan.FromSeconds(20);
         }
 
         public static string Text(Form messageBox)
@@ -229,9 +243,9 @@ namespace LorriLia.WordAddIn.Tests
         }
 
         /// <summary>
-        /// Logs in from the menu with the login dialog, as the member or with another password.
+        /// Answers the next login dialog as the member, or with another password.
         /// </summary>
-        protected void LogIn(string url, string password = "spring")
+        protected void AnswerLogIn(string url, string password = "spring")
         {
             Dialogs.Then("LogInDlg", dlg =>
             {
@@ -240,6 +254,11 @@ namespace LorriLia.WordAddIn.Tests
                 Dialogs.Type(dlg, "tbPassword", password);
                 Dialogs.Click(dlg, "btnLogin");
             });
+        }
+
+        protected void LogIn(string url)
+        {
+            AnswerLogIn(url);
             MenuItem("&Login to LorriLia").Execute();
         }
 

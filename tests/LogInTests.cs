@@ -8,15 +8,9 @@ namespace LorriLia.WordAddIn.Tests
     public class LogInTests : ServiceTest
     {
         [Fact]
-        public void WrongPasswordKeepsTheDialogThenTheMemberLogsInAndOff()
+        public void WrongPasswordKeepsTheDialogThenTheMemberLogsIn()
         {
-            Dialogs.Then("LogInDlg", dlg =>
-            {
-                Dialogs.Type(dlg, "tbUrl", Service.Url);
-                Dialogs.Type(dlg, "tbEmailAddress", "ann@example.com");
-                Dialogs.Type(dlg, "tbPassword", "autumn");
-                Dialogs.Click(dlg, "btnLogin");
-            });
+            AnswerLogIn(Service.Url, "autumn");
             LogIn(Service.Url);
 
             Assert.Equal(new[] { "Unrecognized Email address or password!" }, Dialogs.Messages);
@@ -27,6 +21,12 @@ namespace LorriLia.WordAddIn.Tests
             WordAddInDefaults saved = new WordAddInDefaults(Path.Combine(InstallDir, "LorriLiaDefaults.xml"));
             Assert.Equal(Service.Url, saved.WebServicesUrl);
             Assert.Equal("ann@example.com", saved.EmailAddress);
+        }
+
+        [Fact]
+        public void LogOffEndsTheSessionAndResetsTheMenu()
+        {
+            LogIn(Service.Url);
 
             MenuItem("&Log Off").Execute();
 

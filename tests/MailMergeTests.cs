@@ -39,7 +39,7 @@ namespace LorriLia.WordAddIn.Tests
             MenuItem("Insert Campaign Fields").Execute();
 
             Assert.Equal(new[] { "This menu option requires at least one document to be opened!" }, Dialogs.Messages);
-            Assert.Empty(Application.OpenForms.Cast<Form>().Where(form => form.Name == "LogInDlg"));
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form.Name == "LogInDlg");
         }
 
         [Fact]
