@@ -116,9 +116,15 @@ DataSet Select(string table, Func<DataRow, bool> filter, params string[] columns
     DataTable selected = data.Tables[table].Clone();
     foreach (DataRow row in Rows(table).Where(filter))
         selected.ImportRow(row);
-    DataSet result = new DataSet();
-    result.Tables.Add(new DataView(selected).ToTable(table, false, columns));
-    return result;
+    return Answer(new DataView(selected).ToTable(table, false, columns));
+}
+
+// A result table in the data set the proxy reads.
+DataSet Answer(DataTable table)
+{
+    DataSet answer = new DataSet();
+    answer.Tables.Add(table);
+    return answer;
 }
 
 object Call(HttpContext context, XmlElement call)
@@ -239,9 +245,7 @@ DataSet MergeData(DataRow member, string contactSids)
         DataRow contact = Find("contact", sid) ?? throw new ArgumentException("Unknown contact " + sid);
         merge.Rows.Add(values.Select(value => value(contact)).ToArray());
     }
-    DataSet result = new DataSet();
-    result.Tables.Add(merge);
-    return result;
+    return Answer(merge);
 }
 
 DataSet ReadDataSet(XmlElement parameter)
@@ -289,9 +293,7 @@ DataSet Insert(int type, DataRow row, string orgSid)
     }
     else
         throw new ArgumentException("Unknown service type " + type);
-    DataSet answer = new DataSet();
-    answer.Tables.Add(result);
-    return answer;
+    return Answer(result);
 }
 
 DataSet Update(int type, DataRow row)
@@ -309,7 +311,5 @@ DataSet Update(int type, DataRow row)
             updated[column] = column == "bytes" ? row[column] : Text(row, column);
         result.Rows.Add(string.Empty);
     }
-    DataSet answer = new DataSet();
-    answer.Tables.Add(result);
-    return answer;
+    return Answer(result);
 }
