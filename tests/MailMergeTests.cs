@@ -29,6 +29,15 @@ namespace LorriLia.WordAddIn.Tests
 
             Assert.Equal("Dear «Member_email»", Word.ActiveDocument.Body);
             Assert.True(MenuItem("Execute Mail Merge").Enabled);
+
+            // With the service gone, the fields cannot be fetched: a message, no dialog, logged off.
+            Service.Dispose();
+            Dialogs.Messages.Clear();
+            Connect.ShowMergeFieldsDlg(true);
+
+            Assert.NotEmpty(Dialogs.Messages);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form.Name == "MergeFieldsDlg" && form.Visible);
+            Assert.Equal(LoginState.LoggedOff, Connect.Menu.LoginState);
         }
 
         [Fact]

@@ -62,11 +62,20 @@ namespace LorriLia.WordAddIn.Tests
             WordAddInDefaults missing = new WordAddInDefaults(path);
             Assert.Equal(new object[] { "", "", true, "" }, new object[] { missing.EmailAddress, missing.WebServicesUrl, missing.DeleteLogFileOnExit, missing.Error });
 
+            // Saved after the last document closed its log.
+            Word.ActiveDocument.Close(ref Missing, ref Missing, ref Missing);
             Connect.UpdateUserDefaults("http://localhost/lorrilia/service/web/driver.asmx", "ann@example.com");
             WordAddInDefaults read = new WordAddInDefaults(path);
 
             Assert.Equal(new object[] { "ann@example.com", "http://localhost/lorrilia/service/web/driver.asmx", true, "" },
                 new object[] { read.EmailAddress, read.WebServicesUrl, read.DeleteLogFileOnExit, read.Error });
+
+            // An empty address is read back as empty, and the settings after it still load.
+            Connect.UpdateUserDefaults("http://localhost/lorrilia/service/web/driver.asmx", "");
+            read = new WordAddInDefaults(path);
+
+            Assert.Equal(new object[] { "", "http://localhost/lorrilia/service/web/driver.asmx", "" },
+                new object[] { read.EmailAddress, read.WebServicesUrl, read.Error });
         }
 
         [Fact]

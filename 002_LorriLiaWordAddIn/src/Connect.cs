@@ -71,7 +71,7 @@ namespace LorriLia.WordAddIn
         /// </summary>
         public static void UpdateUserDefaults(string webServicesUrl, string userEmailAddress)
         {
-            _log.WriteFunction("Connect::UpdateUserDefaults", webServicesUrl, userEmailAddress, string.Empty, string.Empty);
+            LogFunction("Connect::UpdateUserDefaults", webServicesUrl, userEmailAddress, string.Empty);
 
             _user.EmailAddress = userEmailAddress;
             _user.WebServicesUrl = webServicesUrl;            
@@ -214,7 +214,11 @@ namespace LorriLia.WordAddIn
                 }
                 _dlgMf = new MergeFieldsDlg();
 
-                _dlgMf.Show();
+                // The dialog disposes itself when the merge fields cannot be fetched.
+                if (_dlgMf.IsDisposed)
+                    _dlgMf = null;
+                else
+                    _dlgMf.Show();
                 
             }
             else
@@ -231,12 +235,15 @@ namespace LorriLia.WordAddIn
 
         /// <summary>
         /// Each Log* helper recreates the log if it was disposed after the last document closed, so
-        /// logging works at any time.
+        /// logging works at any time; the recreated log keeps the user's delete-on-exit default.
         /// </summary>
         public static void LogError(string title, string description)
         {            
             if (_log == null)
+            {
                 _log = new Utility.Log( _addInInstallDirectory + "\\Log", 365);
+                _log.DeleteOnExit = _user.DeleteLogFileOnExit;
+            }
 
             _log.WriteError(title, description);
         }
@@ -244,7 +251,10 @@ namespace LorriLia.WordAddIn
         public static void LogEvent(string title, string description)
         {
             if (_log == null)
+            {
                 _log = new Utility.Log(_addInInstallDirectory + "\\Log", 365);
+                _log.DeleteOnExit = _user.DeleteLogFileOnExit;
+            }
 
             _log.Write(LorriLia.Tools.Utility.LogState.Event, title, description);
         }
@@ -252,7 +262,10 @@ namespace LorriLia.WordAddIn
         public static void LogSubTitle(string title, string description)
         {
             if (_log == null)
+            {
                 _log = new Utility.Log(_addInInstallDirectory + "\\Log", 365);
+                _log.DeleteOnExit = _user.DeleteLogFileOnExit;
+            }
 
             _log.WriteSubTitle(title, description);
         }
@@ -260,7 +273,10 @@ namespace LorriLia.WordAddIn
         public static void LogFunction(string functionName, string arg1, string arg2, string arg3)
         {
             if (_log == null)
+            {
                 _log = new Utility.Log(_addInInstallDirectory + "\\Log", 365);
+                _log.DeleteOnExit = _user.DeleteLogFileOnExit;
+            }
 
             _log.WriteFunction(functionName, arg1, arg2, arg3, string.Empty);
         }
@@ -268,7 +284,10 @@ namespace LorriLia.WordAddIn
         public static void LogProperty(string propertyName, string propertyDescription)
         {
             if (_log == null)
+            {
                 _log = new Utility.Log(_addInInstallDirectory + "\\Log", 365);
+                _log.DeleteOnExit = _user.DeleteLogFileOnExit;
+            }
 
             _log.WriteProperty(propertyName, propertyDescription);
         }
@@ -276,7 +295,10 @@ namespace LorriLia.WordAddIn
         public static void LogInfo(string title, string description)
         {
             if (_log == null)
+            {
                 _log = new Utility.Log(_addInInstallDirectory + "\\Log", 365);
+                _log.DeleteOnExit = _user.DeleteLogFileOnExit;
+            }
 
             _log.WriteInfo(title, description);
         }

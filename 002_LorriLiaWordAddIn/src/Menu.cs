@@ -116,12 +116,13 @@ namespace LorriLia.WordAddIn
 
             // there are none, 
             // popup the dialog for the user to login
-            dlgLogIn = new LogInDlg();
-
-            // Only OK counts as validated; Cancel, closing the window or a failed service call all
-            // return false.
-            if (dlgLogIn.ShowDialog() == DialogResult.OK)
-                return true;
+            using (dlgLogIn = new LogInDlg())
+            {
+                // Only OK counts as validated; Cancel, closing the window or a failed service call all
+                // return false.
+                if (dlgLogIn.ShowDialog() == DialogResult.OK)
+                    return true;
+            }
 
             return false;
         }
@@ -262,6 +263,9 @@ namespace LorriLia.WordAddIn
                 return;
             }
 
+            // The previous run's dialog is released before a new one is made.
+            if (_dlgContacts != null)
+                _dlgContacts.Dispose();
             _dlgContacts = new SelectItemsDlg();
             _dlgContacts.Items = cc;
             _dlgContacts.MemberOrgs = orgs;
@@ -299,11 +303,12 @@ namespace LorriLia.WordAddIn
                 Connect.LogInfo("Menu::OnExecuteMailMerge", "Executing Mail Merge");
                 // now execute the mail merge
                 bRet = Connect.Wia.ExecuteMailMerge(dtData);
-                // A failed merge is shown but does not stop the recipient update below.
+                // A failed merge is shown and leaves the campaign's recipients as they were.
                 if (bRet == false)
                 {
                     Connect.LogError("Menu::OnExecuteMailMerge", Connect.Wia.Error);
                     MessageBox.Show(Connect.Wia.Error);
+                    return;
                 }
 
                 // now update lorrilia
@@ -406,6 +411,7 @@ namespace LorriLia.WordAddIn
             dlgSaveAsCampaign.Top = curWordTop + 150;
 
             dlgSaveAsCampaign.ShowDialog();
+            dlgSaveAsCampaign.Dispose();
 
         }
 
@@ -469,12 +475,14 @@ namespace LorriLia.WordAddIn
                     if(Connect.Oc.SetOrg(org.OrgID) == false)
                     {
                         error = Connect.Oc.Error;
+                        Connect.Oc.SetOrg(orgSid);
                         return null;
                     }
 
                     if(Connect.Oc.GetCampaigns(out cc) == false)
                     {
                         error = Connect.Oc.Error;
+                        Connect.Oc.SetOrg(orgSid);
                         return null;
                     }
 
@@ -540,6 +548,7 @@ namespace LorriLia.WordAddIn
             dlgCampInfo.Left =  curWordLeft + 130;
             dlgCampInfo.Top = curWordTop + 150;
             dlgCampInfo.ShowDialog();
+            dlgCampInfo.Dispose();
         }
         //------------------------------------------------------------------
         public LoginState LoginState

@@ -25,13 +25,13 @@ namespace LorriLia.WordAddIn
 
             System.Data.DataTable dt;
 
-            // On failure the dialog closes and the user is logged off, but construction still
-            // continues below with whatever dt holds.
+            // On failure the dialog closes, the user is logged off and construction stops here.
             if (!Connect.Oc.GetMergeFields(out dt))
             {
                 MessageBox.Show(Connect.Oc.Error);
                 Close();
                 Connect.Menu.LogUserOff();
+                return;
             }
 
             _pcic = new ParentChildItemsCollection(dt);

@@ -118,6 +118,7 @@ namespace LorriLia.WordAddIn
             RenameCampaignDlg dlgRename = new RenameCampaignDlg();
             dlgRename.CurrentCampaignInfo(lvCampaigns.SelectedIndices[0], ref _cc);
             dlgRename.ShowDialog();
+            dlgRename.Dispose();
             RenderCampaigns();
         }
 
@@ -129,6 +130,7 @@ namespace LorriLia.WordAddIn
             UpdateCampaignInfoDlg dlgProperties = new UpdateCampaignInfoDlg();
             dlgProperties.CurrentCampaignInfo(lvCampaigns.SelectedIndices[0], ref _cc);
             dlgProperties.ShowDialog();
+            dlgProperties.Dispose();
             RenderCampaigns();
         }
 

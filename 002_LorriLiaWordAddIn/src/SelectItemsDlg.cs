@@ -28,16 +28,18 @@ namespace LorriLia.WordAddIn
             lbAvailable.Click += new EventHandler(OnAvailableClick);
             lbSelected.Click += new EventHandler(OnSelectedClick);
 
-            ToolTip tt = new ToolTip();
+            // The tooltips are kept in components, so disposing the dialog disposes them.
+            components = new System.ComponentModel.Container();
+            ToolTip tt = new ToolTip(components);
             tt.SetToolTip(this.btnAddContact, "Add Selected Contacts");
             
-            tt = new ToolTip();
+            tt = new ToolTip(components);
             tt.SetToolTip(this.btnRemoveContact, "Remove Selected Contacts");
             
-            tt = new ToolTip();
+            tt = new ToolTip(components);
             tt.SetToolTip(this.btnSelectAll, "Add All Contacts");
 
-            tt = new ToolTip();
+            tt = new ToolTip(components);
             tt.SetToolTip(this.btnDeselectAll, "Remove All Contacts");
             
             // MultiSimple lets several contacts be toggled with single clicks. The SelectionMode

@@ -45,14 +45,14 @@ namespace LorriLia.WordAddIn {
                 doc.Load(path);
                 XmlNodeList list = doc.DocumentElement.ChildNodes;
                 // Unknown elements are skipped; a repeated element overwrites the earlier value.
-                // An element with no text child makes FirstChild null, and a DeleteLogFileOnExit
-                // value other than true/false makes Convert throw; either failure stops the loop,
-                // and fields read before it keep their new values.
+                // An empty address element reads as an empty string. A DeleteLogFileOnExit value
+                // other than true/false makes Convert throw; that stops the loop, and fields read
+                // before it keep their new values.
                 foreach (XmlNode node in list) {
                     if (node.Name.Equals("EmailAddress"))
-                        _emailAddress = node.FirstChild.Value;
+                        _emailAddress = node.InnerText;
                     else if (node.Name.Equals("WebServicesUrl"))
-                        _webServicesUrl = node.FirstChild.Value;
+                        _webServicesUrl = node.InnerText;
                     else if (node.Name.Equals("DeleteLogFileOnExit"))
                         _deleteLogOnExit = Convert.ToBoolean(node.FirstChild.Value);
                 }

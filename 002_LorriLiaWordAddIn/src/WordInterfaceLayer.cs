@@ -219,6 +219,7 @@ namespace LorriLia.WordAddIn
         {
             Connect.LogFunction("WordInterfaceLayer::CreateMailMergeDataFile", filename.ToString(), string.Empty, string.Empty);
             int r, c, row;
+            Word._Document doc = null;
 
             StringBuilder sb = new StringBuilder();
             try
@@ -231,7 +232,7 @@ namespace LorriLia.WordAddIn
                 _app.ActiveDocument.MailMerge.CreateDataSource(ref filename, ref _missing, ref _missing, ref strHeader,
                     ref _missing, ref _missing, ref _missing, ref _missing, ref _missing);
 
-                Word._Document doc = _app.Documents.Open(ref filename, ref _missing, ref _missing, ref _missing, ref _missing,
+                doc = _app.Documents.Open(ref filename, ref _missing, ref _missing, ref _missing, ref _missing,
                     ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing);
                 // Data starts at table row 2 because row 1 holds the header. The first record
                 // fills the empty row CreateDataSource already made, and each later record adds a
@@ -254,6 +255,9 @@ namespace LorriLia.WordAddIn
             {
                 _error = ex.Message;
                 Connect.LogError("WordInterfaceLayer::CreateMailMergeDataFile", ex.Message);
+                // The data document is closed unsaved, so it holds no lock on the temp file.
+                if (doc != null)
+                    doc.Close(ref oFalse, ref _missing, ref _missing);
                 return false;
             }
 
@@ -289,7 +293,11 @@ namespace LorriLia.WordAddIn
 
         public void CloseRemoveRecentFileReference(string sid)
         {
+            // The documents are listed first, as closing one shifts the rest of the collection.
+            List<Word._Document> documents = new List<Word._Document>();
             foreach (Word._Document doc in _app.Documents)
+                documents.Add(doc);
+            foreach (Word._Document doc in documents)
             {
                 if (DocumentSID(doc).Equals(sid))
                 {
@@ -360,8 +368,9 @@ namespace LorriLia.WordAddIn
 
         public void DeleteAllFilesInRecentFileList()
         {
-            foreach (Word.RecentFile recentFile in _app.RecentFiles)
-                recentFile.Delete();
+            // From the last entry back, as deleting one shifts the indices of those after it.
+            for (int i = _app.RecentFiles.Count; i >= 1; i--)
+                _app.RecentFiles[i].Delete();
         }
 
         public List<string> MergeFields
@@ -404,6 +413,7 @@ namespace LorriLia.WordAddIn
         /// </summary>
         public bool GetCampaignByes(out byte[] campaignByes)
         {
+            Word.Document newDocument = null;
             try
             {
                 Connect.LogFunction("WordInterfaceLayer::GetCampaignBytes",  string.Empty, string.Empty, string.Empty);
@@ -413,7 +423,7 @@ namespace LorriLia.WordAddIn
                 object fOriginalFormat = false;
                 object wdFormatDocument = 0;
                 object missing = true;
-                Word.Document newDocument = _app.Documents.Add(ref _missing, ref _missing, ref _missing, ref _missing);
+                newDocument = _app.Documents.Add(ref _missing, ref _missing, ref _missing, ref _missing);
                 // The new document must be active before CampaignSID is set, because that setter
                 // writes to ActiveDocument. It must also be active before Paste, so the content
                 // lands in the copy.
@@ -432,6 +442,7 @@ namespace LorriLia.WordAddIn
 
                 object oFalse = Word.WdSaveOptions.wdDoNotSaveChanges;
                 newDocument.Close(ref oFalse, ref _missing, ref _missing);
+                newDocument = null;
                 FileInfo fileinfo = new System.IO.FileInfo(filename.ToString());
                 long filelength = fileinfo.Length;
 
@@ -458,6 +469,9 @@ namespace LorriLia.WordAddIn
                 campaignByes = new Byte[1];
                 campaignByes[0] = 0;
                 Connect.LogError("WordInterfaceLayer::GetCampaignBytes", ex.Message);
+                // The copy is closed unsaved, so it does not stay open in Word.
+                if (newDocument != null)
+                    newDocument.Close(ref oFalse, ref _missing, ref _missing);
                 return false;
             }
         }

@@ -198,6 +198,19 @@ namespace Microsoft.Office.Interop.Word
     {
         internal readonly List<RecentFile> List = new List<RecentFile>();
 
+        public int Count
+        {
+            get { return List.Count; }
+        }
+
+        /// <summary>
+        /// The entry at a position counted from 1, as in Word.
+        /// </summary>
+        public RecentFile this[int Index]
+        {
+            get { return List[Index - 1]; }
+        }
+
         internal void Add(string path)
         {
             RecentFile file = new RecentFile(this, System.IO.Path.GetFileName(path));
