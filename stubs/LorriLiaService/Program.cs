@@ -1,5 +1,5 @@
 // Stand-in for the LorriLia Generic web service (driver.asmx) that the Word add-in's proxy
-// (002_LorriLiaWordAddIn/src/OcWebServices/Reference.cs) calls: SOAP 1.1 document/literal at
+// (LorriLia.WordAddIn/src/OcWebServices/Reference.cs) calls: SOAP 1.1 document/literal at
 // /lorrilia/service/web/driver.asmx, namespace http://tempuri.org/. A client keeps its session by a
 // cookie. The data is read from LorriLiaData.xml beside this program at start and changed in
 // memory only. Start it with: dotnet LorriLiaService.dll --urls http://127.0.0.1:5080
