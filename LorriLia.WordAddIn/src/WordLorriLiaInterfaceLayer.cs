@@ -115,7 +115,7 @@ namespace LorriLia.WordAddIn
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::GetMergeFields",
                     string.Empty, string.Empty, string.Empty);
                 System.Data.DataSet dataSet = null;
-                dataSet = _ocWebServices.GetDataSet(23, 15, string.Empty,string.Empty,string.Empty,-1);
+                dataSet = _ocWebServices.GetDataSet((int)OCServiceType.OCServiceTemplateParentChild, 15, string.Empty,string.Empty,string.Empty,-1);
                 // Only the first table is used; an empty data set throws and is reported as a
                 // failure.
                 dtParentChildItems = dataSet.Tables[0];
@@ -151,7 +151,7 @@ namespace LorriLia.WordAddIn
                     else
                         sb.Append(((SelectItemsDlgContactItem)arSelectedContacts[i]).SID);
                 }
-                System.Data.DataSet dataSet = _ocWebServices.GetDataByKey(27,15,sb.ToString());
+                System.Data.DataSet dataSet = _ocWebServices.GetDataByKey((int)OCServiceType.OCServiceTemplateKeyValue,15,sb.ToString());
 
                 dtMergeData = new DataTable();
                 // Build new data table that corresponds to the merge fields passed into 
@@ -231,14 +231,14 @@ namespace LorriLia.WordAddIn
                 campaignSid, string.Empty, string.Empty);
             try
             {
-                DataSet dsAllContacts = _ocWebServices.GetDataSet(18, -1, "sid,firstName,lastName",
+                DataSet dsAllContacts = _ocWebServices.GetDataSet((int)OCServiceType.OCServiceContact, -1, "sid,firstName,lastName",
                     string.Empty, string.Empty, -1);
                 contacts = new SelectItemsDlgContactsCollection();
                 contacts.CollectionData = dsAllContacts.Tables[0];
                 // Get campaign contacts only if campaignsid is passed in
                 if (campaignSid != string.Empty)
                 {
-                    DataSet dsCampaign = _ocWebServices.GetDataByKey(29, -1, campaignSid);
+                    DataSet dsCampaign = _ocWebServices.GetDataByKey((int)OCServiceType.OCServiceCampaignRecipients, -1, campaignSid);
                     // The campaign's contacts come as one space-separated string; empty parts from
                     // extra spaces are passed on as sids too.
                     string[] contactSids = dsCampaign.Tables[0].Rows[0]["contactIds"].ToString().Split(" ".ToCharArray());
@@ -297,7 +297,7 @@ namespace LorriLia.WordAddIn
             {
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::GetOrgSid",
                     string.Empty, string.Empty, string.Empty);
-                System.Data.DataSet ds = _ocWebServices.GetDataSet(30, -1, 
+                System.Data.DataSet ds = _ocWebServices.GetDataSet((int)OCServiceType.OcServiceSystemInfo, -1, 
                     string.Empty,string.Empty,string.Empty,-1);
                 DataRow dr = ds.Tables[0].Rows[0];
                 // Throws if no row is returned or orgSid is not a string, which is reported as
@@ -325,7 +325,7 @@ namespace LorriLia.WordAddIn
             {
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::GetCampaigns",
                     string.Empty, string.Empty, string.Empty);
-                DataSet ds = _ocWebServices.GetDataSet(28, -1, string.Empty, string.Empty,
+                DataSet ds = _ocWebServices.GetDataSet((int)OCServiceType.OCServiceCampaign, -1, string.Empty, string.Empty,
                     string.Empty, -1);
                 campaigns = new CampaignCollection(ds.Tables[0]);
                 return true;
@@ -382,7 +382,7 @@ namespace LorriLia.WordAddIn
                     return false;
                 }
                 // Build datatable for wed service update
-                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema(24));
+                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceAttachment));
                 DataSet dsDocument = new DataSet();
                 dsDocument.ReadXmlSchema(sReader);
                 sReader.Close();
@@ -399,13 +399,13 @@ namespace LorriLia.WordAddIn
                 drDocument["documentDescription"] = string.Empty;
                 // These fixed ids tie the document to the campaign given in id; insert and update
                 // must use the same values.
-                drDocument["applicationId"] = 27;
+                drDocument["applicationId"] = (int)ApplicationType.Campaigns;
                 drDocument["applicationSecondaryId"] = 1;
                 drDocument["id"] = campaignSid;
                 drDocument["isZipped"] = false;
                 drDocument["bytes"] = bytes;
                 dtDocument.Rows.Add(drDocument);
-                DataSet ds = _ocWebServices.Update(24, dsDocument);
+                DataSet ds = _ocWebServices.Update((int)OCServiceType.OCServiceAttachment, dsDocument);
                 // The service reports failure in errorDescription of the first returned row; a
                 // null or empty value means success.
                 _error = (string)ds.Tables[0].Rows[0]["errorDescription"];
@@ -470,7 +470,7 @@ namespace LorriLia.WordAddIn
             {
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::InsertCampaignAttachment",
                     campaignSid, string.Empty, string.Empty);
-                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema(24));
+                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceAttachment));
                 DataSet dsFileAttachment = new DataSet();
                 dsFileAttachment.ReadXmlSchema(sReader);
                 sReader.Close();
@@ -482,13 +482,13 @@ namespace LorriLia.WordAddIn
                 drFileAttachment["fileName"] = campaignName + ".doc";
                 drFileAttachment["documentKey"] = string.Empty;
                 drFileAttachment["documentDescription"] = string.Empty;
-                drFileAttachment["applicationId"] = 27;
+                drFileAttachment["applicationId"] = (int)ApplicationType.Campaigns;
                 drFileAttachment["applicationSecondaryId"] = 1;
                 drFileAttachment["id"] = campaignSid;
                 drFileAttachment["isZipped"] = false;
                 drFileAttachment["bytes"] = campaignBytes;
                 dtFileAttachment.Rows.Add(drFileAttachment);
-                DataSet ds = _ocWebServices.Insert(24, dsFileAttachment);
+                DataSet ds = _ocWebServices.Insert((int)OCServiceType.OCServiceAttachment, dsFileAttachment);
                 _error = (string)ds.Tables[0].Rows[0]["errorDescription"];
                 if (string.IsNullOrEmpty(_error))
                     return true;
@@ -511,7 +511,7 @@ namespace LorriLia.WordAddIn
             {
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::InsertCampaignInfo",
                  name, description, string.Empty);
-                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema(28));
+                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceCampaign));
                 DataSet dsCompaignInfo = new DataSet();
                 dsCompaignInfo.ReadXmlSchema(sReader);
                 sReader.Close();
@@ -521,7 +521,7 @@ namespace LorriLia.WordAddIn
                 drCampaignInfo["name"] = name;
                 drCampaignInfo["description"] = description;
                 dsCompaignInfo.Tables[0].Rows.Add(drCampaignInfo);
-                DataSet ds = _ocWebServices.Insert(28, dsCompaignInfo);
+                DataSet ds = _ocWebServices.Insert((int)OCServiceType.OCServiceCampaign, dsCompaignInfo);
                 _error = (string)ds.Tables[0].Rows[0]["errorDescription"];
                 if (string.IsNullOrEmpty(_error))
                 {
@@ -556,7 +556,7 @@ namespace LorriLia.WordAddIn
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::UpdateCampaignInfo",
                     sid, name, description);
                 // Build dataset for campaign info
-                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema(28));
+                System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceCampaign));
                 DataSet dsCompaignInfo = new DataSet();
                 dsCompaignInfo.ReadXmlSchema(sReader);
                 sReader.Close();
@@ -565,7 +565,7 @@ namespace LorriLia.WordAddIn
                 drCampaignInfo["name"] = name;
                 drCampaignInfo["description"] = description;
                 dsCompaignInfo.Tables[0].Rows.Add(drCampaignInfo);
-                DataSet ds = _ocWebServices.Update(28, dsCompaignInfo);
+                DataSet ds = _ocWebServices.Update((int)OCServiceType.OCServiceCampaign, dsCompaignInfo);
                 _error = (string)ds.Tables[0].Rows[0]["errorDescription"];
                 if (string.IsNullOrEmpty(_error)) 
                     return true;
@@ -607,7 +607,7 @@ namespace LorriLia.WordAddIn
                     else
                         sb.Append(((SelectItemsDlgContactItem)arSelectedContacts[i]).SID);
                 }
-                string schema = _ocWebServices.GetXmlSchema(29);
+                string schema = _ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceCampaignRecipients);
                 System.IO.StringReader sReader = new System.IO.StringReader(schema);
                 DataSet ds = new DataSet();
                 ds.ReadXmlSchema(sReader);
@@ -618,7 +618,7 @@ namespace LorriLia.WordAddIn
                 // selection sends an empty string.
                 dr["contactIds"] = sb.ToString();
                 ds.Tables[0].Rows.Add(dr);
-                DataSet dsUpdate = _ocWebServices.Update(29, ds);
+                DataSet dsUpdate = _ocWebServices.Update((int)OCServiceType.OCServiceCampaignRecipients, ds);
                 _error = (string)dsUpdate.Tables[0].Rows[0]["errorDescription"];
                 if (string.IsNullOrEmpty(_error))
                     return true;
@@ -645,14 +645,14 @@ namespace LorriLia.WordAddIn
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::GetMemberOrgs",
                     string.Empty, string.Empty, string.Empty);
                 // First get the current org for the member from tblMember
-                System.Data.DataSet ds = _ocWebServices.GetDataSet(30, -1, string.Empty, string.Empty,
+                System.Data.DataSet ds = _ocWebServices.GetDataSet((int)OCServiceType.OcServiceSystemInfo, -1, string.Empty, string.Empty,
                     string.Empty, -1);
                 DataRow dr = ds.Tables[0].Rows[0];
                 // The current org is read first so the matching entry in the list can be marked
                 // default.
                 string currOrgSid = (string)dr["orgSid"];
                 // Get all orgs from tblMemberOrgs
-                ds = _ocWebServices.GetDataSet(13, -1, string.Empty, string.Empty,string.Empty, -1);
+                ds = _ocWebServices.GetDataSet((int)OCServiceType.OCServiceGroup, -1, string.Empty, string.Empty,string.Empty, -1);
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     // Cells must be strings or the cast throws and the whole list load fails,
@@ -735,13 +735,13 @@ namespace LorriLia.WordAddIn
             {
                 // The campaign row is deleted before its document; if the second delete fails the
                 // document remains with no campaign.
-                bool succeed = _ocWebServices.Delete(28, campaignSid);
+                bool succeed = _ocWebServices.Delete((int)OCServiceType.OCServiceCampaign, campaignSid);
                 if (!succeed)
                 {
                     _error = "Unknown error! Unable to delete name and description of campaign.";
                     return false;
                 }
-                succeed = _ocWebServices.Delete(24, attachmentSid);
+                succeed = _ocWebServices.Delete((int)OCServiceType.OCServiceAttachment, attachmentSid);
                 if (!succeed)
                 {
                     _error = "Unknown error! Unable to delete campaign document.";
