@@ -4,9 +4,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-
-using Word = Microsoft.Office.Interop.Word;
-
 namespace LorriLia.WordAddIn
 {
     /// <summary>
@@ -176,8 +173,8 @@ namespace LorriLia.WordAddIn
                 tbUrl.Text = Connect.WebServicesUrl;
 
             // popup the dialog at the top left of word window
-            int curWordLeft = (int)(((Word._Application)Connect.Wia.Application).Left * 1.333333);
-            int curWordTop = (int)(((Word._Application)Connect.Wia.Application).Top * 1.333333);
+            int curWordLeft = (int)(Connect.Wia.Application.Left * 1.333333);
+            int curWordTop = (int)(Connect.Wia.Application.Top * 1.333333);
             this.Left = curWordLeft + 130;
             this.Top = curWordTop + 150;
 

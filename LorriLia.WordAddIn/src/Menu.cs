@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Word = Microsoft.Office.Interop.Word;
 using Office = Microsoft.Office.Core;
 
 namespace LorriLia.WordAddIn
@@ -48,7 +47,7 @@ namespace LorriLia.WordAddIn
         {
             DeleteAnyExistingMenu();
 
-            _menubar = ((Word._Application)Connect.Wia.Application).CommandBars.ActiveMenuBar;
+            _menubar = Connect.Wia.Application.CommandBars.ActiveMenuBar;
             // A permanent control: one left behind is what DeleteAnyExistingMenu and DeleteMenu
             // find by its tag.
             _cmdBarControl = (Office.CommandBarPopup)_menubar.Controls.Add(Office.MsoControlType.msoControlPopup,
@@ -405,8 +404,8 @@ namespace LorriLia.WordAddIn
             dlgSaveAsCampaign = new SaveAsCampaignDlg();
             // Word gives Left and Top in points; times 96/72 gives pixels at 96 DPI. Example: Left
             // 300 pt becomes 399 px, so the dialog sits at 529.
-            curWordLeft = (int)(((Word._Application)Connect.Wia.Application).Left * 1.333333);
-            curWordTop = (int)(((Word._Application)Connect.Wia.Application).Top * 1.333333);
+            curWordLeft = (int)(Connect.Wia.Application.Left * 1.333333);
+            curWordTop = (int)(Connect.Wia.Application.Top * 1.333333);
             dlgSaveAsCampaign.Left = curWordLeft + 130;
             dlgSaveAsCampaign.Top = curWordTop + 150;
 
@@ -543,8 +542,8 @@ namespace LorriLia.WordAddIn
             dlgCampInfo.CampaignDescription = cm.Description;
 
             // popup the campaign info form at the top left of word window
-            int curWordLeft = (int)(((Word._Application)Connect.Wia.Application).Left * 1.333333);
-            int curWordTop = (int)(((Word._Application)Connect.Wia.Application).Top * 1.333333);
+            int curWordLeft = (int)(Connect.Wia.Application.Left * 1.333333);
+            int curWordTop = (int)(Connect.Wia.Application.Top * 1.333333);
             dlgCampInfo.Left =  curWordLeft + 130;
             dlgCampInfo.Top = curWordTop + 150;
             dlgCampInfo.ShowDialog();
@@ -597,7 +596,7 @@ namespace LorriLia.WordAddIn
             {
 				// Finds a visible popup tagged LorriLiaMenu anywhere on the active menu bar,
 				// submenus included, so an earlier menu is not left beside a new one.
-				Office.CommandBarPopup cmControl = (Office.CommandBarPopup) ((Word._Application)Connect.Wia.Application).CommandBars.ActiveMenuBar.FindControl(Office.MsoControlType.msoControlPopup, 
+				Office.CommandBarPopup cmControl = (Office.CommandBarPopup) Connect.Wia.Application.CommandBars.ActiveMenuBar.FindControl(Office.MsoControlType.msoControlPopup, 
                                                                                                                                                 System.Type.Missing, "LorriLiaMenu", true, true);
 				if (cmControl != null) 
 				{

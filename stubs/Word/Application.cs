@@ -16,15 +16,7 @@ namespace Microsoft.Office.Interop.Word
 
     public delegate void ApplicationEvents4_DocumentBeforeCloseEventHandler(Document Doc, ref bool Cancel);
 
-    public interface _Application
-    {
-        int Left { get; }
-        int Top { get; }
-        int Width { get; }
-        CommandBars CommandBars { get; }
-    }
-
-    public class Application : _Application
+    public class Application
     {
         public Application()
         {
