@@ -4,7 +4,6 @@ using System.Text;
 using System.Data.Common;
 using System.Collections.Generic;
 using Word = Microsoft.Office.Interop.Word;
-using Vsto = Microsoft.Office.Interop.Word;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Reflection;
@@ -63,12 +62,12 @@ namespace LorriLia.WordAddIn
             {
                 Connect.LogProperty("WordInterfaceLayer::CampaignCount", "Number of Campaigns open in Word");
                 int count = 0;
-                Object varButtonName = "ocCampaignSid";
+                Object variableName = "ocCampaignSid";
                 foreach (Word.Document doc in _app.Documents)
                 {
                     foreach (Word.Variable variable in doc.Variables)
                     {
-                        if (variable.Name.Equals(varButtonName))
+                        if (variable.Name.Equals(variableName))
                         {
                             count++;
                             break;
@@ -84,10 +83,10 @@ namespace LorriLia.WordAddIn
             get
             {
                 Connect.LogProperty("WordInterfaceLayer::CampaignSID", "CampaignSID of Active Document");
-                Object varButtonName = "ocCampaignSid";
+                Object variableName = "ocCampaignSid";
                 foreach (Word.Variable variable in _app.ActiveDocument.Variables)
                 {
-                    if (variable.Name.Equals(varButtonName))
+                    if (variable.Name.Equals(variableName))
                     {
                         return variable.Value;
                     }
@@ -101,18 +100,18 @@ namespace LorriLia.WordAddIn
             {
                 try
                 {
-                    string varButtonName = "ocCampaignSid";
+                    string variableName = "ocCampaignSid";
                     Object varContent = value;
 
                     foreach (Word.Variable variable in _app.ActiveDocument.Variables)
                     {
-                        if (variable.Name.Equals(varButtonName))
+                        if (variable.Name.Equals(variableName))
                         {
                             variable.Value = value;
                             return;
                         }
                     }
-                    _app.ActiveDocument.Variables.Add(varButtonName, ref varContent);
+                    _app.ActiveDocument.Variables.Add(variableName, ref varContent);
                 }
                 catch (Exception ex)
                 {
@@ -126,10 +125,10 @@ namespace LorriLia.WordAddIn
             get
             {
                 Connect.LogProperty("WordInterfaceLayer::OrgSID", "Organization SID of Active Document");
-                Object varButtonName = "ocOrgSid";
+                Object variableName = "ocOrgSid";
                 foreach (Word.Variable variable in _app.ActiveDocument.Variables)
                 {
-                    if (variable.Name.Equals(varButtonName))
+                    if (variable.Name.Equals(variableName))
                     {
                         return variable.Value;
                     }
@@ -140,18 +139,18 @@ namespace LorriLia.WordAddIn
             {
                 try
                 {
-                    string varButtonName = "ocOrgSid";
+                    string variableName = "ocOrgSid";
                     Object varContent = value;
 
                     foreach (Word.Variable variable in _app.ActiveDocument.Variables)
                     {
-                        if (variable.Name.Equals(varButtonName))
+                        if (variable.Name.Equals(variableName))
                         {
                             variable.Value = value;
                             return;
                         }
                     }
-                    _app.ActiveDocument.Variables.Add(varButtonName, ref varContent);
+                    _app.ActiveDocument.Variables.Add(variableName, ref varContent);
                 }
                 catch (Exception ex)
                 {
@@ -167,11 +166,11 @@ namespace LorriLia.WordAddIn
                 Connect.LogProperty("WordInterfaceLayer::CommandID", "Command ID embedded in Active Document");
                 try
                 {
-                    Object varButtonName = "ocCommandID";
+                    Object variableName = "ocCommandID";
 
                     foreach (Word.Variable variable in _app.ActiveDocument.Variables)
                     {
-                        if (variable.Name.Equals(varButtonName))
+                        if (variable.Name.Equals(variableName))
                         {
                             // The value is stored as the decimal string of the enum's integer. A
                             // value that will not parse is logged and yields AddInCommand.None.
@@ -189,18 +188,18 @@ namespace LorriLia.WordAddIn
             {
                 try
                 {
-                    string varButtonName = "ocCommandID";
+                    string variableName = "ocCommandID";
 
                     foreach (Word.Variable variable in _app.ActiveDocument.Variables)
                     {
-                        if (variable.Name.Equals(varButtonName))
+                        if (variable.Name.Equals(variableName))
                         {
                             variable.Value = ((int)value).ToString();
                             return;
                         }
                     }
                     object varContent = ((int)value).ToString();
-                    _app.ActiveDocument.Variables.Add(varButtonName, ref varContent);
+                    _app.ActiveDocument.Variables.Add(variableName, ref varContent);
                 }
                 catch (Exception ex)
                 {
@@ -280,10 +279,10 @@ namespace LorriLia.WordAddIn
 
         public string DocumentSID(Word._Document doc)
         {
-            Object varButtonName = "ocCampaignSid";
+            Object variableName = "ocCampaignSid";
             foreach (Word.Variable variable in doc.Variables)
             {
-                if (variable.Name.Equals(varButtonName))
+                if (variable.Name.Equals(variableName))
                 {
                     return variable.Value;
                 }
@@ -411,7 +410,7 @@ namespace LorriLia.WordAddIn
         /// saves it to a temp file and reads the file back as bytes. On failure the output is a
         /// single zero byte and the result is false.
         /// </summary>
-        public bool GetCampaignByes(out byte[] campaignByes)
+        public bool GetCampaignBytes(out byte[] campaignBytes)
         {
             Word.Document newDocument = null;
             try
@@ -420,9 +419,6 @@ namespace LorriLia.WordAddIn
                 string campaignSid = CampaignSID;
                 _app.Selection.WholeStory();
                 _app.Selection.Copy();
-                object fOriginalFormat = false;
-                object wdFormatDocument = 0;
-                object missing = true;
                 newDocument = _app.Documents.Add(ref _missing, ref _missing, ref _missing, ref _missing);
                 // The new document must be active before CampaignSID is set, because that setter
                 // writes to ActiveDocument. It must also be active before Paste, so the content
@@ -434,7 +430,7 @@ namespace LorriLia.WordAddIn
                 }
                 _app.Selection.Paste();
                 object filename = string.Format("{0}\\LorriLiaTmpFile.doc", Connect.AddInInstallDirectory);
-                Connect.LogInfo("WordInterfaceLayer::GetCampaignByes", "Deleting any prior existing LorriLiaTmpFile.doc");
+                Connect.LogInfo("WordInterfaceLayer::GetCampaignBytes", "Deleting any prior existing LorriLiaTmpFile.doc");
                 if (File.Exists(filename.ToString()))
                     File.Delete(filename.ToString());
                 newDocument.SaveAs(ref filename, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing,
@@ -451,11 +447,11 @@ namespace LorriLia.WordAddIn
                 {
                     System.IO.BinaryReader reader = new System.IO.BinaryReader(fs);
                     // The cast to int limits the read to files under 2 GB.
-                    campaignByes = reader.ReadBytes((int)filelength);
+                    campaignBytes = reader.ReadBytes((int)filelength);
                     fs.Close();
                     fs.Dispose();
                 }
-                Connect.LogInfo("WordInterfaceLayer::GetCampaignByes", "Deleting newly created LorriLiaTmpFile.doc");
+                Connect.LogInfo("WordInterfaceLayer::GetCampaignBytes", "Deleting newly created LorriLiaTmpFile.doc");
                 if (File.Exists(filename.ToString()))
                     File.Delete(filename.ToString());
                 // The temp file is removed from the recent list by name only, matching how
@@ -466,8 +462,8 @@ namespace LorriLia.WordAddIn
             catch (Exception ex)
             {
                 _error = ex.Message;
-                campaignByes = new Byte[1];
-                campaignByes[0] = 0;
+                campaignBytes = new Byte[1];
+                campaignBytes[0] = 0;
                 Connect.LogError("WordInterfaceLayer::GetCampaignBytes", ex.Message);
                 // The copy is closed unsaved, so it does not stay open in Word.
                 if (newDocument != null)

@@ -376,7 +376,7 @@ namespace LorriLia.WordAddIn
                 // Get document bytes
                 byte[] bytes;
                 // The document bytes come from the open Word document via Connect.Wia.
-                if (!Connect.Wia.GetCampaignByes(out bytes))
+                if (!Connect.Wia.GetCampaignBytes(out bytes))
                 {
                     _error = Connect.Wia.Error;
                     return false;
@@ -440,7 +440,7 @@ namespace LorriLia.WordAddIn
                 Connect.Wia.CampaignSID = campaignSid;
                 // Get campaign file bytes
                 byte[] bytes;
-                if (!Connect.Wia.GetCampaignByes(out bytes))
+                if (!Connect.Wia.GetCampaignBytes(out bytes))
                 {
                     _error = Connect.Wia.Error;
                     return false;
@@ -512,16 +512,16 @@ namespace LorriLia.WordAddIn
                 Connect.LogFunction("WordLorriLiaInterfaceLayer::InsertCampaignInfo",
                  name, description, string.Empty);
                 System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceCampaign));
-                DataSet dsCompaignInfo = new DataSet();
-                dsCompaignInfo.ReadXmlSchema(sReader);
+                DataSet dsCampaignInfo = new DataSet();
+                dsCampaignInfo.ReadXmlSchema(sReader);
                 sReader.Close();
                 // Unlike the attachment methods, no empty table is added; the schema itself must
                 // define the first table.
-                DataRow drCampaignInfo = dsCompaignInfo.Tables[0].NewRow();
+                DataRow drCampaignInfo = dsCampaignInfo.Tables[0].NewRow();
                 drCampaignInfo["name"] = name;
                 drCampaignInfo["description"] = description;
-                dsCompaignInfo.Tables[0].Rows.Add(drCampaignInfo);
-                DataSet ds = _ocWebServices.Insert((int)OCServiceType.OCServiceCampaign, dsCompaignInfo);
+                dsCampaignInfo.Tables[0].Rows.Add(drCampaignInfo);
+                DataSet ds = _ocWebServices.Insert((int)OCServiceType.OCServiceCampaign, dsCampaignInfo);
                 _error = (string)ds.Tables[0].Rows[0]["errorDescription"];
                 if (string.IsNullOrEmpty(_error))
                 {
@@ -557,15 +557,15 @@ namespace LorriLia.WordAddIn
                     sid, name, description);
                 // Build dataset for campaign info
                 System.IO.StringReader sReader = new System.IO.StringReader(_ocWebServices.GetXmlSchema((int)OCServiceType.OCServiceCampaign));
-                DataSet dsCompaignInfo = new DataSet();
-                dsCompaignInfo.ReadXmlSchema(sReader);
+                DataSet dsCampaignInfo = new DataSet();
+                dsCampaignInfo.ReadXmlSchema(sReader);
                 sReader.Close();
-                DataRow drCampaignInfo = dsCompaignInfo.Tables[0].NewRow();
+                DataRow drCampaignInfo = dsCampaignInfo.Tables[0].NewRow();
                 drCampaignInfo["sid"] = sid;
                 drCampaignInfo["name"] = name;
                 drCampaignInfo["description"] = description;
-                dsCompaignInfo.Tables[0].Rows.Add(drCampaignInfo);
-                DataSet ds = _ocWebServices.Update((int)OCServiceType.OCServiceCampaign, dsCompaignInfo);
+                dsCampaignInfo.Tables[0].Rows.Add(drCampaignInfo);
+                DataSet ds = _ocWebServices.Update((int)OCServiceType.OCServiceCampaign, dsCampaignInfo);
                 _error = (string)ds.Tables[0].Rows[0]["errorDescription"];
                 if (string.IsNullOrEmpty(_error)) 
                     return true;
