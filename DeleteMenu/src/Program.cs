@@ -14,12 +14,12 @@ namespace DeleteMenu
                 // FindControl searches by tag; the last two arguments make it look only at visible
                 // controls and recurse into submenus. The cast fails with an exception if the
                 // match is not a popup.
-                Office.CommandBarPopup eachExistingMenu = (Office.CommandBarPopup)app.CommandBars.ActiveMenuBar.FindControl(Office.MsoControlType.msoControlPopup, System.Type.Missing, "LorriLiaMenu", true, true);
-                if (eachExistingMenu != null)
+                Office.CommandBarPopup existingMenu = (Office.CommandBarPopup)app.CommandBars.ActiveMenuBar.FindControl(Office.MsoControlType.msoControlPopup, System.Type.Missing, "LorriLiaMenu", true, true);
+                if (existingMenu != null)
                 {
                     // Passing true makes the deletion temporary, so it lasts only for this
                     // session.
-                    eachExistingMenu.Delete(true);
+                    existingMenu.Delete(true);
                 }
             }
             catch (Exception exc)

@@ -341,11 +341,11 @@ namespace LorriLia.WordAddIn
 
             // The combo items must be Org instances; the selected OrgID becomes the active
             // organization before contacts are fetched.
-            string orgLine = ((Org)((ComboBox)sender).SelectedItem).OrgID;
+            string orgSid = ((Org)((ComboBox)sender).SelectedItem).OrgID;
             bool bRetVal;
 
             // set the organization to the one selected
-            bRetVal = Connect.Oc.SetOrganization(orgLine);
+            bRetVal = Connect.Oc.SetOrganization(orgSid);
             if (bRetVal == false)
             {
                 System.Windows.Forms.MessageBox.Show(Connect.Oc.Error);

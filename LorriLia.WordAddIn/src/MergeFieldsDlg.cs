@@ -44,13 +44,13 @@ namespace LorriLia.WordAddIn
             cbParent.SelectedIndexChanged += new EventHandler(OnParentSelectedIndexChanged);
 
             //Render near main form
-            int mainFormRight = (int)(Connect.Wia.Application.Left * 1.333333);
+            int mainFormLeft = (int)(Connect.Wia.Application.Left * 1.333333);
             // Word reports its window in points; multiplying by about 4/3 converts to pixels at 96
             // DPI, e.g. 600 points become 799 pixels.
             int mainFormWidth = (int)(Connect.Wia.Application.Width * 1.333333);
             // The right edge is clamped to the primary monitor width so the dialog is not placed
             // off screen.
-            int displayFormRightSide = mainFormRight + mainFormWidth > SystemInformation.PrimaryMonitorSize.Width ? SystemInformation.PrimaryMonitorSize.Width : mainFormRight + mainFormWidth;
+            int displayFormRightSide = mainFormLeft + mainFormWidth > SystemInformation.PrimaryMonitorSize.Width ? SystemInformation.PrimaryMonitorSize.Width : mainFormLeft + mainFormWidth;
             int mainFormTop = (int)(Connect.Wia.Application.Top * 1.333333);
 
             // Aligns the dialog's right edge near the clamped right edge, just below the top of

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Vsto = Microsoft.Office.Interop.Word;
 
 using LorriLia.Tools.Utility;
 

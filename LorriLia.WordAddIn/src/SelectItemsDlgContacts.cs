@@ -75,11 +75,11 @@ namespace LorriLia.WordAddIn
                 _arItems = new List<SelectItemsDlgItem>();
                 foreach (DataRow row in value.Rows)
                 {
-                    SelectItemsDlgContactItem docItem;
-                    docItem = new SelectItemsDlgContactItem((string)row["sid"],
+                    SelectItemsDlgContactItem contactItem;
+                    contactItem = new SelectItemsDlgContactItem((string)row["sid"],
                                                             (string)row["firstName"],
                                                             (string)row["lastName"]);
-                    _arItems.Add(docItem);
+                    _arItems.Add(contactItem);
                 }
             }
 
