@@ -1,5 +1,3 @@
-using Word = Microsoft.Office.Interop.Word;
-
 namespace LorriLia.WordAddIn
 {
     public class Utils
